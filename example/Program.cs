@@ -17,7 +17,7 @@ namespace SPMExample
             using (DataManager dataManager = new DataManager())
             {
                 string defaultScheme = string.Empty;
-                if (!dataManager.GetCommonSetting("DefaultScheme", ref defaultScheme) || dataManager.GetFuncCount() < 0)
+                if (!dataManager.GetCommonSetting("DefaultScheme", ref defaultScheme) || dataManager.GetFuncCount() <= 0)
                 {
                     Console.WriteLine("No default profile yet: start the service once first.");
                 }

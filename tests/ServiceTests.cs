@@ -28,12 +28,12 @@ namespace SPMTests
     {
         private class TestService : PowerService
         {
-            public void Start()
+            public void StartService()
             {
                 OnStart(null);
             }
 
-            public void Stop()
+            public void StopService()
             {
                 OnStop();
             }
@@ -46,12 +46,12 @@ namespace SPMTests
             TestMachine.Use(TestMachine.Sample);
             File.Delete(CommonPath.SPMDefaultPath);
             XmlSPMDefault.ReleaseInstance();
-            m_Service.Start();
+            m_Service.StartService();
         }
 
         public void Dispose()
         {
-            m_Service.Stop();
+            m_Service.StopService();
         }
 
         [Fact]
