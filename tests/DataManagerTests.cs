@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Xml;
 using Sony.Utilities.VPM.SPMCommon;
@@ -170,13 +171,15 @@ namespace SPMTests
         }
 
         [Fact]
-        public void GetParameter_DropsCpuControlWhenTheDisplayLacksItsRates()
+        public void GetParameter_ResetsCpuControlWhenTheDisplayLacksItsRates()
         {
             Dictionary<int, FuncParamIndex> paramDictionary = new Dictionary<int, FuncParamIndex>();
+            paramDictionary.Add(0, Param(1, 0));
+            m_DataManager.SetParameter(ref m_Balanced, paramDictionary);
             TestMachine.Use("display 32 60\n");
             Assert.True(m_DataManager.GetParameter(ref m_Balanced, paramDictionary));
 
-            Assert.Equal(new[] { 2, 3, 4, 5 }, paramDictionary.Keys);
+            Assert.Equal(new[] { 0, 1 }, new[] { paramDictionary[0].ACIndex, paramDictionary[0].DCIndex });
         }
 
         [Fact]
@@ -229,16 +232,53 @@ namespace SPMTests
         }
 
         [Fact]
-        public void AddFunctionDefault_WritesOnlyFunctionsWithCommands()
+        public void AddFunctionDefault_WritesOnlyFunctionsWithCommandsDisplayAndDefault()
         {
             List<FunctionBase> funcBaseList = new List<FunctionBase>();
             m_DataManager.GetFunctionBase(funcBaseList);
             funcBaseList[1].CmdFamilyList.Clear();
+            funcBaseList[2].DisplayNode = null;
+            funcBaseList[3].DefaultNode = null;
             Assert.True(m_DataManager.AddFunctionDefault(funcBaseList));
 
             Dictionary<int, FunctionInfo> funcDictionary = new Dictionary<int, FunctionInfo>();
             new DataManager().GetFunctionInfo(funcDictionary);
-            Assert.Equal(new[] { 0, 3, 4, 5 }, funcDictionary.Keys);
+            Assert.Equal(new[] { 0, 5 }, funcDictionary.Keys);
+        }
+
+        [Fact]
+        public void AddFunctionDefault_FailsWhenTheDefaultProfileCantBeWritten()
+        {
+            List<FunctionBase> funcBaseList = new List<FunctionBase>();
+            m_DataManager.GetFunctionBase(funcBaseList);
+            File.Delete(CommonPath.SPMDefaultPath);
+            Directory.CreateDirectory(CommonPath.SPMDefaultPath);
+            XmlSPMDefault.ReleaseInstance();
+            try
+            {
+                DataManager dataManager = new DataManager();
+                Assert.False(dataManager.AddFunctionDefault(funcBaseList));
+                Assert.False(dataManager.InitCommonSetting());
+            }
+            finally
+            {
+                Directory.Delete(CommonPath.SPMDefaultPath);
+            }
+        }
+
+        [Fact]
+        public void GetFuncCount_FailsAndNothingOverwritesAnUnreadableDefaultProfile()
+        {
+            string setting = string.Empty;
+            File.WriteAllText(CommonPath.SPMDefaultPath, "<SPMDefault><Functions>");
+            XmlSPMDefault.ReleaseInstance();
+            DataManager dataManager = new DataManager();
+
+            Assert.Equal(-1, dataManager.GetFuncCount());
+            Assert.True(dataManager.GetCommonSetting("DefaultScheme", ref setting));
+            Assert.Equal(m_Balanced, new Guid(setting));
+            Assert.False(dataManager.InitCommonSetting());
+            Assert.Equal("<SPMDefault><Functions>", File.ReadAllText(CommonPath.SPMDefaultPath));
         }
 
         [Fact]

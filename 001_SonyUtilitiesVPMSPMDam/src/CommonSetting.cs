@@ -62,6 +62,11 @@ namespace Sony.Utilities.VPM.SPMDam
                         ret = false;
                     }
                 }
+                else
+                {
+                    // The default profile could not be read, so the caller falls back to the base.
+                    ret = false;
+                }
             }
             catch (Exception ex)
             {
@@ -114,7 +119,7 @@ namespace Sony.Utilities.VPM.SPMDam
                     if (xmlNodeCommonSettings != null)
                     {
                         xmlSPMPowercfg.SetAttributeValue(xmlNodeCommonSettings, comInfoTag, settingInfo);
-                        xmlSPMPowercfg.Save();
+                        ret = xmlSPMPowercfg.Save();
                     }
                     else
                     {
@@ -131,11 +136,12 @@ namespace Sony.Utilities.VPM.SPMDam
 
         /// <summary>
         /// Replaces the CommonSettings of the default profile with a deep copy of the base one,
-        /// then saves the default file. Returns false if either source node is missing.
+        /// then saves the default file. Returns false if either profile can't be read, either source
+        /// node is missing or the save fails.
         /// </summary>
         public bool Init()
         {
-            bool ret = true;
+            bool ret = false;
            
             try
             {
@@ -160,7 +166,7 @@ namespace Sony.Utilities.VPM.SPMDam
                         // appended to the default document.
                         XmlNode xmlNodeImport = xmlNodeSPMDefault.OwnerDocument.ImportNode(xmlNodeCommonSettingsBase, true);
                         xmlNodeSPMDefault.AppendChild(xmlNodeImport);
-                        profileDefault.Save();
+                        ret = profileDefault.Save();
                     }
                     else
                     {

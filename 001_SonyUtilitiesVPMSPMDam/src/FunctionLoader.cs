@@ -43,7 +43,7 @@ namespace Sony.Utilities.VPM.SPMDam
                     if ((funId >= 0) && GetFunctionCommandsBase(xmlNodeFunction.SelectSingleNode("Commands"), commandBaseList))
                     {
                         // A repeated ID makes Dictionary.Add throw, so the method returns false
-                        // through the catch.
+                        // through the catch, which clears both dictionaries too.
                         dictionaryFunction.Add(funId, info);
                         dictionaryCommandBase.Add(funId, commandBaseList);
                     }
@@ -58,6 +58,8 @@ namespace Sony.Utilities.VPM.SPMDam
             catch (Exception ex)
             {                
                 ret = false;
+                dictionaryFunction.Clear();
+                dictionaryCommandBase.Clear();
             }
             return ret;
         }
@@ -194,6 +196,12 @@ namespace Sony.Utilities.VPM.SPMDam
                     XmlNode xmlNodeCmdItem = null;
                     foreach (FunctionBase funcBase in listFunctionBase)
                     {
+                        // A function without Display or Default could not be loaded back from the
+                        // profile, so it is skipped like one without command items.
+                        if (funcBase.DisplayNode == null || funcBase.DefaultNode == null)
+                        {
+                            continue;
+                        }
                         xmlNodeFunctionChild = profDefault.CreateElement("Function");
                         profDefault.SetAttributeValue(xmlNodeFunctionChild, "ID", funcBase.ID.ToString());
                         profDefault.SetAttributeValue(xmlNodeFunctionChild, "Flag", funcBase.Flag.ToString());

@@ -347,6 +347,25 @@ namespace Sony.Utilities.VPM.SPMDam
                         // default indices, so older settings files gain functions added later.
                         foreach( int key in m_FuncDictionary.Keys ){
 
+                            // For these two IDs, the first two AC display values are passed to the
+                            // refresh-rate check. When it fails, the entry is dropped here and added
+                            // again with its default indices below, and the scheme is saved.
+                            if (System.Convert.ToInt32(FunctionId.CPU_CONTROL) == key
+                                || System.Convert.ToInt32(FunctionId.OPERATION_SPEED) == key)
+                            {
+                                if (m_FuncDictionary[key].ACDisplayItems.Count > 1)
+                                {
+                                    hzMAX = m_FuncDictionary[key].ACDisplayItems[0].Value;
+                                    percentMAX = m_FuncDictionary[key].ACDisplayItems[1].Value;
+
+                                    if ( !GdiAPIStaticWrapper.CheckRefreshRate(hzMAX, percentMAX) )
+                                    {
+                                        // いったん消して再生成させる
+                                        paramDictionary.Remove(key);
+                                    }
+                                }
+                            }
+
                             // 同じファンクションの判定
                             if (!paramDictionary.ContainsKey(key))
                             {
@@ -372,30 +391,10 @@ namespace Sony.Utilities.VPM.SPMDam
  
                             }
 
-                            // For these two IDs, the first two AC display values are passed to the
-                            // refresh-rate check. When it fails, the entry is dropped from the
-                            // returned dictionary only; the saved file is untouched unless a save
-                            // also happens below.
-                            if (System.Convert.ToInt32(FunctionId.CPU_CONTROL) == key
-                                || System.Convert.ToInt32(FunctionId.OPERATION_SPEED) == key)
-                            {
-                                if (m_FuncDictionary[key].ACDisplayItems.Count > 1)
-                                {
-                                    hzMAX = m_FuncDictionary[key].ACDisplayItems[0].Value;
-                                    percentMAX = m_FuncDictionary[key].ACDisplayItems[1].Value;
-
-                                    if ( !GdiAPIStaticWrapper.CheckRefreshRate(hzMAX, percentMAX) )
-                                    {
-                                        // いったん消して再生成させる
-                                        paramDictionary.Remove(key);
-                                    }
-                                }
-                            }
-
                         }
 
-                        // Saves only when a function was added; removals by the refresh-rate check
-                        // alone are not persisted.
+                        // Saves only when a function was added, which includes one that the
+                        // refresh-rate check dropped.
                         if ( enfFlag ){
 
                             // ファンクションを保存
@@ -469,7 +468,7 @@ namespace Sony.Utilities.VPM.SPMDam
 
                 if (isSuccess)
                 {
-                    xmlPowercfg.Save();
+                    isSuccess = xmlPowercfg.Save();
                 }
             }
             return isSuccess;
@@ -549,7 +548,7 @@ namespace Sony.Utilities.VPM.SPMDam
         /// <returns>[true]正常に終了する </br>[false] 異常終了</returns>
         public bool AddFunctionDefault(List<FunctionBase> funcBaseList)
         {
-            bool isSuccess = true;
+            bool isSuccess = false;
 
             XmlSPMDefault xmlSPMDefault = XmlSPMDefault.Instance;
             if (xmlSPMDefault != null)
@@ -564,7 +563,7 @@ namespace Sony.Utilities.VPM.SPMDam
                     isSuccess = m_FunctionLoader.AddFunctionDefault(xmlNodeFunctions, funcBaseList);
                     // Saved even when the write failed, which can leave the function node partly
                     // written or empty on disk.
-                    xmlSPMDefault.Save();
+                    isSuccess = xmlSPMDefault.Save() && isSuccess;
                 }
                 else
                 {
@@ -592,7 +591,7 @@ namespace Sony.Utilities.VPM.SPMDam
                     isSuccess = xmlPowercfg.Init();
                     if (isSuccess)
                     {
-                        xmlPowercfg.Save();
+                        isSuccess = xmlPowercfg.Save();
                     }
                 }
             }

@@ -44,7 +44,8 @@ namespace Sony.Utilities.VPM.SPMDam
                                 {
                                     instance.Load();
                                     // The instance is published only after Load returns, so other
-                                    // threads never see a half-loaded document.
+                                    // threads never see a half-loaded document, and not at all
+                                    // when Load throws.
                                     m_Instance = instance;
                                 }
                                 catch
@@ -74,53 +75,57 @@ namespace Sony.Utilities.VPM.SPMDam
             }
         }
 
+        /// <summary>
+        /// Throws when the file exists but can't be read, so that Instance publishes nothing and
+        /// no later Save overwrites the file.
+        /// </summary>
         private void Load()
         {
-            try
+            // With no file, an empty document with an SPMDefault root is built in memory.
+            // Nothing is written until Save.
+            if (!File.Exists(m_xmlPath))
             {
-                // With no file, an empty document with an SPMDefault root is built in memory.
-                // Nothing is written until Save.
-                if (!File.Exists(m_xmlPath))
-                {
-                    this.AppendChild(this.CreateXmlDeclaration("1.0", "UTF-8", null));
-                    this.AppendChild(this.CreateElement("SPMDefault"));
-                }
-                else
-                {
-                    bool bFlag = false;
+                this.AppendChild(this.CreateXmlDeclaration("1.0", "UTF-8", null));
+                this.AppendChild(this.CreateElement("SPMDefault"));
+            }
+            else
+            {
+                bool bFlag = false;
 
-                    // Asking for initial ownership grants it only when this call creates the
-                    // mutex. Otherwise bFlag is false and WaitOne is needed to acquire it.
-                    Mutex mObj = new Mutex(true, MUTEX_SPM_POWERDEFAULT, out bFlag);
-                    if (!bFlag)
-                    {
-                        try
-                        {
-                            mObj.WaitOne();
-                        }
-                        catch
-                        { }
-                    }
-
+                // Asking for initial ownership grants it only when this call creates the
+                // mutex. Otherwise bFlag is false and WaitOne is needed to acquire it.
+                Mutex mObj = new Mutex(true, MUTEX_SPM_POWERDEFAULT, out bFlag);
+                if (!bFlag)
+                {
                     try
                     {
-                        Load(m_xmlPath);
+                        mObj.WaitOne();
                     }
                     catch
                     { }
+                }
 
+                try
+                {
+                    Load(m_xmlPath);
+                }
+                finally
+                {
                     if (mObj != null)
                     { 
                         mObj.ReleaseMutex(); 
+                        mObj.Close();
                     }
                 }
             }
-            catch
-            { }
         }
 
-        public void Save()
+        /// <summary>
+        /// Writes the document to the file; false when the file can't be written.
+        /// </summary>
+        public bool Save()
         { 
+            bool ret = true;
             bool bFlag = false;
 
             Mutex mObj = new Mutex(true, MUTEX_SPM_POWERDEFAULT, out bFlag);
@@ -138,12 +143,16 @@ namespace Sony.Utilities.VPM.SPMDam
                 Save(m_xmlPath);
             }
             catch
-            { }
+            {
+                ret = false;
+            }
 
             if (mObj != null)
             {
                 mObj.ReleaseMutex();
+                mObj.Close();
             }
+            return ret;
         }
 
         public XmlNode GetSPMDefaultNode()

@@ -100,6 +100,7 @@ namespace Sony.Utilities.VPM.SPMDam
             if (mObj != null)
             {
                 mObj.ReleaseMutex(); 
+                mObj.Close();
             }
         }
 
@@ -126,8 +127,12 @@ namespace Sony.Utilities.VPM.SPMDam
         }
 
 
-        public void Save()
+        /// <summary>
+        /// Writes the document to the file; false when the file is not written.
+        /// </summary>
+        public bool Save()
         {            
+           bool ret = false;
            bool bFlag = false;
            Mutex mObj = new Mutex(true, MUTEX_SPM_POWERCFG, out bFlag);
            if (!bFlag)
@@ -140,17 +145,20 @@ namespace Sony.Utilities.VPM.SPMDam
                 { }
            }
            // The file is written only if its folder already exists. Save never creates the folder,
-           // and otherwise does nothing without reporting it.
+           // and otherwise writes nothing and returns false.
            if (Directory.Exists(m_xmlFolder))
            { 
                 try
                 {
                     Save(m_xmlPath);
+                    ret = true;
                 }
                 catch
                 { }
            }
            mObj.ReleaseMutex();
+           mObj.Close();
+           return ret;
         }
 
         //Get SonyPowerCfg Node
