@@ -48,10 +48,11 @@ namespace SPMTests
         }
 
         [Fact]
-        public void CheckRefreshRate_NeedsTheLowRateNearAndTheHighRateExact()
+        public void CheckRefreshRate_AcceptsOneHertzOfDeviationForBothRates()
         {
             Assert.True(GdiAPIStaticWrapper.CheckRefreshRate(59, 40));
-            Assert.False(GdiAPIStaticWrapper.CheckRefreshRate(60, 41));
+            Assert.True(GdiAPIStaticWrapper.CheckRefreshRate(60, 41));
+            Assert.False(GdiAPIStaticWrapper.CheckRefreshRate(60, 42));
         }
 
         [Fact]

@@ -193,8 +193,9 @@ namespace Sony.Utilities.VPM.SPMCommon
                 {
                     blowFreq = true;
                 }
-                // The high rate needs an exact match, unlike the low rate.
-                if(highFreq == dm.dmDisplayFrequency)
+                //check for high freq range
+                if ((highFreq - REFRESH_RATE_DEVIATION <= dm.dmDisplayFrequency) &&
+                             (dm.dmDisplayFrequency <= highFreq + REFRESH_RATE_DEVIATION))
                 {
                     biHighFreq = true;
                 }
