@@ -55,7 +55,7 @@ namespace System.Management
     /// <summary>
     /// Runs a query and gives the instances of its class.
     /// </summary>
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private const string MONITOR_SOURCE_MODES = "WmiMonitorListedSupportedSourceModes";
         private ObjectQuery m_Query;
@@ -76,6 +76,13 @@ namespace System.Management
                 }
             }
             return collection;
+        }
+
+        /// <summary>
+        /// Nothing is held here to release.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         /// <summary>
@@ -103,7 +110,7 @@ namespace System.Management
     /// <summary>
     /// The instances a query gave.
     /// </summary>
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private List<ManagementObject> m_Objects = new List<ManagementObject>();
 
@@ -115,6 +122,13 @@ namespace System.Management
         public IEnumerator GetEnumerator()
         {
             return m_Objects.GetEnumerator();
+        }
+
+        /// <summary>
+        /// Nothing is held here to release.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 

@@ -182,6 +182,8 @@ namespace Sony.Utilities.VPM.SPMService
         private bool CheckRefreshRate(CheckItem checkItem, ref string stringSpecInfo)
         {
             bool retOk = false;
+            ManagementObjectSearcher oObjectSearcher = null;
+            ManagementObjectCollection oObjectCollection = null;
             try
             {
                 int refreshRateSet = int.Parse(checkItem.Param1);
@@ -191,8 +193,8 @@ namespace Sony.Utilities.VPM.SPMService
 
                 ManagementScope oManagementScope = new ManagementScope(@"\\localhost\root\wmi", oConnection);
                 ObjectQuery oQuery = new ObjectQuery("select InstanceName, NumOfMonitorSourceModes, MonitorSourceModes from WmiMonitorListedSupportedSourceModes");
-                ManagementObjectSearcher oObjectSearcher = new ManagementObjectSearcher(oManagementScope, oQuery);
-                ManagementObjectCollection oObjectCollection = oObjectSearcher.Get();
+                oObjectSearcher = new ManagementObjectSearcher(oManagementScope, oQuery);
+                oObjectCollection = oObjectSearcher.Get();
 
                 bool matchGet = false;
                 bool matchSet = false;
@@ -285,6 +287,18 @@ namespace Sony.Utilities.VPM.SPMService
             catch
             {
                 retOk = false;
+            }
+            finally
+            {
+                // The WMI results are released on every path.
+                if (oObjectCollection != null)
+                {
+                    oObjectCollection.Dispose();
+                }
+                if (oObjectSearcher != null)
+                {
+                    oObjectSearcher.Dispose();
+                }
             }
 
             return retOk;
