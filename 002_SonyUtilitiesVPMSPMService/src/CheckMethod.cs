@@ -166,10 +166,10 @@ namespace Sony.Utilities.VPM.SPMService
             {
                 // Both parameters must parse as int. Otherwise the catch reports the colour-depth
                 // check as unsupported.
-                int a32Times = int.Parse(checkItem.Param1);
-                int a31Times = int.Parse(checkItem.Param2);
+                int lowQuality = int.Parse(checkItem.Param1);
+                int highQuality = int.Parse(checkItem.Param2);
 
-                retOk = GdiAPIStaticWrapper.CheckColorQuality(a32Times, a31Times);
+                retOk = GdiAPIStaticWrapper.CheckColorQuality(lowQuality, highQuality);
             }
             catch
             {
@@ -243,11 +243,9 @@ namespace Sony.Utilities.VPM.SPMService
 
                     // for GPU Driver XP device //
                     Int16 iModeCount2 = System.Convert.ToInt16(oReturn["NumOfMonitorSourceModes"]);
-                    // This array is replaced by the property value on the next line. The loop
-                    // still runs to NumOfMonitorSourceModes, so a count larger than the returned
+                    // The loop runs to NumOfMonitorSourceModes, so a count larger than the returned
                     // array throws and fails the check.
-                    ManagementBaseObject[] moReturn2 = new ManagementBaseObject[iModeCount2];
-                    moReturn2 = (ManagementBaseObject[])(oReturn["MonitorSourceModes"]);
+                    ManagementBaseObject[] moReturn2 = (ManagementBaseObject[])(oReturn["MonitorSourceModes"]);
 
                     for (int i = 0; i < iModeCount2; i++)
                     {
