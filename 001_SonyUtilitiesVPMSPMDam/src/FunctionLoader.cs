@@ -36,8 +36,8 @@ namespace Sony.Utilities.VPM.SPMDam
                 {
                     info = new FunctionInfo();
                     commandBaseList = new List<CommandBase>();
-                    funId = GetSingleFinction(xmlNodeFunction, info);
-                    // A parsed ID below zero counts as failure, because GetSingleFinction returns
+                    funId = GetSingleFunction(xmlNodeFunction, info);
+                    // A parsed ID below zero counts as failure, because GetSingleFunction returns
                     // -1 to signal an error. A function without a Commands child also fails, since
                     // GetFunctionCommandsBase then returns false.
                     if ((funId >= 0) && GetFunctionCommandsBase(xmlNodeFunction.SelectSingleNode("Commands"), commandBaseList))
@@ -321,7 +321,7 @@ namespace Sony.Utilities.VPM.SPMDam
         /// Returns the function ID, or -1 if any required attribute or the Display node is missing
         /// or cannot be parsed.
         /// </summary>
-        private int GetSingleFinction(XmlNode xmlNodeFunction, FunctionInfo functionInfo)
+        private int GetSingleFunction(XmlNode xmlNodeFunction, FunctionInfo functionInfo)
         {
             int funId = -1;
 

@@ -100,7 +100,7 @@ namespace Sony.Utilities.VPM.SPMDam
         /// 表示名
         /// /SPMBase/SPMDefault/Functions/Function/Display/DisplayItem/@Label
         /// </summary>
-        public const string PK_DISPLAY_LABLE = "Label";
+        public const string PK_DISPLAY_LABEL = "Label";
         /// <summary>
         /// 表示オプション
         /// /SPMBase/SPMDefault/Functions/Function/Display/DisplayItem/@Option

@@ -76,13 +76,13 @@ namespace Sony.Utilities.VPM.SPMDam
                 // Walks the dictionary in enumeration order to reach the funcIndex-th entry, for
                 // example index 2 takes three MoveNext calls. The order is only as stable as the
                 // dictionary's contents.
-                Dictionary<int, FunctionInfo>.Enumerator dicEum = m_FuncDictionary.GetEnumerator();
-                isSuccess = dicEum.MoveNext();
+                Dictionary<int, FunctionInfo>.Enumerator dicEnum = m_FuncDictionary.GetEnumerator();
+                isSuccess = dicEnum.MoveNext();
                 // A negative index is treated like 0; an index past the end makes MoveNext return
                 // false and the method return false.
                 while (funcIndex > 0 && isSuccess != false)
                 {
-                    isSuccess = dicEum.MoveNext();
+                    isSuccess = dicEnum.MoveNext();
                     funcIndex--;
                 }
 
@@ -92,7 +92,7 @@ namespace Sony.Utilities.VPM.SPMDam
                     int acIndex;
                     int dcIndex;
 
-                    KeyValuePair<int, FunctionInfo> p = dicEum.Current;
+                    KeyValuePair<int, FunctionInfo> p = dicEnum.Current;
                     funcID = p.Key;
                     // Throws, and so returns false, when paramDictionary has no entry for this
                     // function.
@@ -107,8 +107,8 @@ namespace Sony.Utilities.VPM.SPMDam
                         funcID = Convert.ToInt32(FunctionId.OPERATION_SPEED);
                     }
                     funcValueInfo.funcID = funcID;
-                    funcValueInfo.acValue = dicEum.Current.Value.ACDisplayItems[acIndex].Value;
-                    funcValueInfo.dcValue = dicEum.Current.Value.DCDisplayItems[dcIndex].Value;
+                    funcValueInfo.acValue = dicEnum.Current.Value.ACDisplayItems[acIndex].Value;
+                    funcValueInfo.dcValue = dicEnum.Current.Value.DCDisplayItems[dcIndex].Value;
                 }
             }
             catch
@@ -181,10 +181,10 @@ namespace Sony.Utilities.VPM.SPMDam
             {
                 // Only functions present in both schemes are compared; functions that exist in
                 // just one of them are skipped.
-                Dictionary<int, FuncParamIndex>.Enumerator dicEum = newParamDic.GetEnumerator();
-                while (dicEum.MoveNext())
+                Dictionary<int, FuncParamIndex>.Enumerator dicEnum = newParamDic.GetEnumerator();
+                while (dicEnum.MoveNext())
                 {
-                    KeyValuePair<int, FuncParamIndex> p = dicEum.Current;
+                    KeyValuePair<int, FuncParamIndex> p = dicEnum.Current;
 
                     funcId = p.Key;
                     if (oldParamDic.ContainsKey(funcId))
@@ -201,9 +201,6 @@ namespace Sony.Utilities.VPM.SPMDam
                             {
                                 // Ac電源
                                 case (uint)PowerState.AC:
-                                    // Reassigning p here has no effect, because it already holds
-                                    // the current entry.
-                                    p = dicEum.Current;
                                     paramIndex = p.Value.ACIndex;
                                     if (paramIndex != oldParamDic[funcId].ACIndex)
                                     {
@@ -214,7 +211,7 @@ namespace Sony.Utilities.VPM.SPMDam
 
                                 // DC電源
                                 case (uint)PowerState.DC:
-                                    paramIndex = dicEum.Current.Value.DCIndex;
+                                    paramIndex = dicEnum.Current.Value.DCIndex;
                                     if (paramIndex != oldParamDic[funcId].DCIndex)
                                     {
                                         isChanged = true;
@@ -339,7 +336,7 @@ namespace Sony.Utilities.VPM.SPMDam
 
                         Dictionary<int, FuncParamIndex> defFunc = null;
                         FuncParamIndex itemFunc = null;
-                        bool enfFlag = false;
+                        bool isAdded = false;
                         int hzMAX = 0;
                         int percentMAX = 0;
 
@@ -387,7 +384,7 @@ namespace Sony.Utilities.VPM.SPMDam
 
                                 paramDictionary.Add(key, itemFunc);
                                 // 新規ファンクションを追加したら、ファンクションを保存しなおす必要がある
-                                enfFlag = true;
+                                isAdded = true;
  
                             }
 
@@ -395,7 +392,7 @@ namespace Sony.Utilities.VPM.SPMDam
 
                         // Saves only when a function was added, which includes one that the
                         // refresh-rate check dropped.
-                        if ( enfFlag ){
+                        if ( isAdded ){
 
                             // ファンクションを保存
                             isSuccess = SaveScheme(ref schemeGuid, paramDictionary);

@@ -39,7 +39,7 @@ namespace Sony.Utilities.VPM.SPMDam
 
         #endregion
 
-        #region GetNOde
+        #region GetNode
         /// <summary>
         /// XMLノードを取得する
         /// </summary>
