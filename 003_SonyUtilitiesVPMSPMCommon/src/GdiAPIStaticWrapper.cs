@@ -138,7 +138,7 @@ namespace Sony.Utilities.VPM.SPMCommon
         /// <returns>BOOL true if successful </returns>
         static public bool CheckColorQuality(int lowQuality, int iHighQuality)
         {
-            bool bStatus = false; ;
+            bool bStatus = false;
             bool blowColor = false;
             bool biHighColor = false;
 
@@ -178,9 +178,9 @@ namespace Sony.Utilities.VPM.SPMCommon
         /// <param name="highFreq">high frequency specified in Hz</param>
         static public bool CheckRefreshRate(int lowFreq, int highFreq)
         {
-            bool bStatus = false; ;
+            bool bStatus = false;
             bool blowFreq = false;
-            bool biHighFreq = false;;
+            bool biHighFreq = false;
 
             DevMode dm = new DevMode();
             dm.dmSize = (short)Marshal.SizeOf(typeof(DevMode));
